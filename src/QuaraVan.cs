@@ -1,0 +1,258 @@
+using System;
+using System.IO;
+using System.Management;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace QuaraVan
+{
+    public partial class QuaraVan : Form
+    {
+        #region Main Form
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void QuaraVan_FormClosed(object sender, EventArgs e)
+        {
+            // Closing the main form ends the whole application, along with any other forms still
+            // open.
+            Application.Exit();
+        }
+        #endregion
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void ExitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Application.Exit();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void EmailExport_Click(object sender, EventArgs e)
+        {
+            // An empty tree means no file has been loaded, so there is nothing to export.
+            if(RYqMVjg6rq.Nodes.Count == 0) {
+                return;
+            }
+            // "ost" and "ust" sources open the save dialog and return, so the SecAuth extension
+            // checks below run only for other values.
+            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+                SaveostpstOptions x1 = new SaveostpstOptions();
+                x1.StartPosition = FormStartPosition.CenterParent;
+                x1.tempPath = KJ9XDc9apo;
+                x1.treeView = RYqMVjg6rq;
+                x1.pd = E4UMtpVVMG;
+
+                if(MPhXndSvoi == "ost") {
+                    x1.SourceOSTPath = lSGX5YMirI;
+                    // The saved store is named after the source file without its extension.
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                } else {
+                    x1.SourceOSTPath = rfcXRb3RHv;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                }
+                x1.FolderList = s0PM2aY4Eo;
+                // The close handler is attached before ShowDialog because ShowDialog blocks until
+                // the dialog closes.
+                x1.FormClosed += new FormClosedEventHandler(SaveOptions_FormClosed);
+                x1.ShowDialog();
+                return;
+            }
+            if(MPhXndSvoi == SecAuth.ostExt) {
+                return;
+            }
+            if(MPhXndSvoi == SecAuth.pstExt) {
+                // DirectoryInfo.Name gives the last part of the path, so a folder or file name is
+                // checked here, not the full path.
+                var s1 = new DirectoryInfo(MD0Xm5Mtf8).Name;
+                if(s1 == "" || s1 == null) {
+                    s1 = "Invalid";
+                    return;
+                }
+            } else if(MPhXndSvoi == SecAuth.ost) {
+                var s1 = new DirectoryInfo(F6dXUIC5b9).Name;
+                if(s1 == "" || s1 == null) {
+                    s1 = "Invalid";
+                    return;
+                }
+            } else if(MPhXndSvoi == SecAuth.pst) {
+                var s1 = new DirectoryInfo(xsyX3XM2Es).Name;
+                if(s1 == "" || s1 == null) {
+                    s1 = "Invalid";
+                }
+            }
+        }
+
+         [MethodImpl(MethodImplOptions.NoInlining)]
+        void activate_Click(object sender, EventArgs e)
+        {
+            ActivationCodeForm AC = new ActivationCodeForm();
+            AC.StartPosition = FormStartPosition.CenterParent;
+            // Product, license and plan are passed in before ShowDialog so the activation dialog
+            // has them when it opens.
+            AC.SetProduct(E4UMtpVVMG);
+            AC.SetLicense(w0cMZZ8XEm);
+            AC.SetSoftwareAs(KgjMy0wXPR);
+            AC.FormClosed += new FormClosedEventHandler(ActivationCode_FormClosed);
+            AC.ShowDialog();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void activateSoftwareToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ActivateSoftware AS = new ActivateSoftware();
+            AS.StartPosition = FormStartPosition.CenterParent;
+            AS.pd = E4UMtpVVMG;
+            AS.lc = w0cMZZ8XEm;
+            // ActivateSoftware_Closing runs after the modal dialog closes.
+            AS.FormClosed += new FormClosedEventHandler(ActivateSoftware_Closing);
+            AS.ShowDialog();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void getActivationCodeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void supportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // Process.Start on a URL opens it with the system's default handler.
+            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_support_url);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void helpToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_helpurl);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void purchaseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_buyurl);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_about_url);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void myButton5_Click(object sender, EventArgs e)
+        {
+            // Passing null sender and args works because EmailExport_Click reads neither.
+            EmailExport_Click(null, null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Office365migrationToolStripMenuItem_Click(object sender, EventArgs e) {
+            // Only "ost" and "ust" sources open the Office 365 wizard; any other value of
+            // MPhXndSvoi leaves this click doing nothing.
+            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+                // We are going to open the export wizard for exporting "Everything"
+                OSTExportToOffice365 x1 = new OSTExportToOffice365();
+                // A null w0cMZZ8XEm skips the plan check, so the wizard gets KgjMy0wXPR rather
+                // than SecAuth.freeval.
+                if(w0cMZZ8XEm != null) {
+                    if(w0cMZZ8XEm.Plan == SecAuth.AdvancedToolPlan) {
+                        MessageBox.Show(SecAuth.errmsg3,E4UMtpVVMG.pd_title);
+                        x1.SoftwareAs = SecAuth.freeval;
+                    } else {
+                        x1.SoftwareAs = KgjMy0wXPR;
+                    }
+                } else {
+                    x1.SoftwareAs = KgjMy0wXPR;
+                }
+           
+                x1.StartPosition = FormStartPosition.CenterParent;
+                x1.tempPath = KJ9XDc9apo;
+                x1.treeView = RYqMVjg6rq;
+                x1.pd = E4UMtpVVMG;
+               
+                // "ost" takes the path from lSGX5YMirI and every other accepted value takes it
+                // from rfcXRb3RHv, so the two fields must match the type of the loaded file.
+                if(MPhXndSvoi == "ost") {
+                    x1.SourceOSTPath = lSGX5YMirI;
+                    // The destination store is named after the source file without its extension,
+                    // e.g. "C:\data\mail.ost" gives "mail".
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                } else {
+                    x1.SourceOSTPath = rfcXRb3RHv;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                }
+                // SERVER is the only setting that differs from the Geneva menu handler, which
+                // passes SecAuth.ServerX12.
+                x1.SERVER = SecAuth.ServerX11; // This is the new global server to export to
+                x1.FolderList = s0PM2aY4Eo;
+                // Office365Migration_FormClosed is attached before ShowDialog so it fires when the
+                // modal wizard closes.
+                x1.FormClosed += new FormClosedEventHandler(Office365Migration_FormClosed);
+                x1.ShowDialog();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void GenevaToolStripMenuItem_Click(object sender, EventArgs e) {
+            // Same flow as the Office 365 handler, but the free-plan warning text is written
+            // inline here.
+            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+                // We are going to open the export wizard for exporting "Everything"
+                OSTExportToOffice365 x1 = new OSTExportToOffice365();
+                if(w0cMZZ8XEm != null) {
+                    if(w0cMZZ8XEm.Plan == SecAuth.AdvancedToolPlan) {
+                        MessageBox.Show("Free Version Will Create 50 Emails per Folder Only. Buy the Paid Version to Backup Complete Mailbox",E4UMtpVVMG.pd_title);
+                        x1.SoftwareAs = SecAuth.freeval;
+                    } else {
+                        x1.SoftwareAs = KgjMy0wXPR;
+                    }
+                } else {
+                    x1.SoftwareAs = KgjMy0wXPR;
+                }
+
+                x1.StartPosition = FormStartPosition.CenterParent;
+                x1.tempPath = KJ9XDc9apo;
+                x1.treeView = RYqMVjg6rq;
+                x1.pd = E4UMtpVVMG;
+
+                if(MPhXndSvoi == "ost") {
+                    x1.SourceOSTPath = lSGX5YMirI;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                } else {
+                    x1.SourceOSTPath = rfcXRb3RHv;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
+                    x1.SoftwareAs = KgjMy0wXPR;
+                }
+                // This target server is the only setting that differs from the Office 365 handler.
+                x1.SERVER = SecAuth.ServerX12; // This is the new global server to export to
+                x1.FolderList = s0PM2aY4Eo;
+                x1.FormClosed += new FormClosedEventHandler(Geneva_FormClosed);
+                x1.ShowDialog();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void MyRestoreButton1_Click_1(object sender, EventArgs e) {
+            // Passing null arguments to MDI_Events1 is taken to be accepted, as the restore button
+            // gives no event data.
+            MDI_Events1(null, null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void Dispose(bool disposing)
+        {
+            // UQyMFSgCo6 is disposed only on an explicit Dispose call, not during finalization,
+            // and only when it was created.
+            if(disposing && UQyMFSgCo6 != null) {
+                UQyMFSgCo6.Dispose();
+            }
+            // The base call runs last so the form's own resources are released after the field
+            // above.
+            base.Dispose(disposing);
+        }
+    }
+}
