@@ -111,7 +111,7 @@ namespace QuaraVan
         [MethodImpl(MethodImplOptions.NoInlining)]
         void getActivationCodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            activate_Click(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
