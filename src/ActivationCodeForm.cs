@@ -14,12 +14,7 @@ public class ActivationCodeForm : Form
 	public ActivationCodeForm()
 	{
 		Text = "Activation Code";
-		Controls.Add(new Label { Text = "Activation key", AutoSize = true });
-		Key.SetBounds(12, 30, 260, 20);
-		ActivateButton.SetBounds(12, 60, 100, 25);
-		ActivateButton.Text = "Activate";
-		ActivateButton.Click += Activate_Click;
-		Controls.AddRange(new Control[] { Key, ActivateButton });
+		SaveostpstOptions.Lay(this, "Activation key", ActivateButton, "Activate", Activate_Click, Key);
 	}
 
 	public void SetProduct(ProductDetails p)

@@ -19,14 +19,8 @@ public class OSTExportToOffice365 : Form
 	public OSTExportToOffice365()
 	{
 		Text = "Migrate mailbox";
-		Controls.Add(new Label { Text = "User name / password", AutoSize = true });
-		UserName.SetBounds(12, 30, 260, 20);
-		Password.SetBounds(12, 56, 260, 20);
 		Password.UseSystemPasswordChar = true;
-		Export.SetBounds(12, 86, 100, 25);
-		Export.Text = "Export";
-		Export.Click += Export_Click;
-		Controls.AddRange(new Control[] { UserName, Password, Export });
+		SaveostpstOptions.Lay(this, "User name / password", Export, "Export", Export_Click, UserName, Password);
 	}
 
 	void Export_Click(object sender, EventArgs e)

@@ -18,12 +18,21 @@ public class SaveostpstOptions : Form
 	public SaveostpstOptions()
 	{
 		Text = "Save as PST";
-		Controls.Add(new Label { Text = "Destination folder", AutoSize = true });
-		Destination.SetBounds(12, 30, 260, 20);
-		Save.SetBounds(12, 60, 100, 25);
-		Save.Text = "Save";
-		Save.Click += Save_Click;
-		Controls.AddRange(new Control[] { Destination, Save });
+		Lay(this, "Destination folder", Save, "Save", Save_Click, Destination);
+	}
+
+	// The dialogs' layout: a label, its text boxes one below another, then the button.
+	internal static void Lay(Form form, string label, Button button, string text, EventHandler click, params TextBox[] boxes)
+	{
+		form.Controls.Add(new Label { Text = label, AutoSize = true });
+		for(int i = 0; i < boxes.Length; i++) {
+			boxes[i].SetBounds(12, 30 + 26 * i, 260, 20);
+		}
+		button.SetBounds(12, 34 + 26 * boxes.Length, 100, 25);
+		button.Text = text;
+		button.Click += click;
+		form.Controls.AddRange(boxes);
+		form.Controls.Add(button);
 	}
 
 	// The emails of one extracted folder: the free version takes at most 50 of each folder.
