@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Management;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace QuaraVan
@@ -9,7 +8,6 @@ namespace QuaraVan
     public partial class QuaraVan : Form
     {
         #region Main Form
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void QuaraVan_FormClosed(object sender, EventArgs e)
         {
             // Closing the main form ends the whole application, along with any other forms still
@@ -18,13 +16,11 @@ namespace QuaraVan
         }
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void ExitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Application.Exit();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void EmailExport_Click(object sender, EventArgs e)
         {
             // An empty tree means no file has been loaded, so there is nothing to export.
@@ -82,7 +78,6 @@ namespace QuaraVan
             }
         }
 
-         [MethodImpl(MethodImplOptions.NoInlining)]
         void activate_Click(object sender, EventArgs e)
         {
             ActivationCodeForm AC = new ActivationCodeForm();
@@ -96,7 +91,6 @@ namespace QuaraVan
             AC.ShowDialog();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void activateSoftwareToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ActivateSoftware AS = new ActivateSoftware();
@@ -108,45 +102,38 @@ namespace QuaraVan
             AS.ShowDialog();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void getActivationCodeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             activate_Click(sender, e);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Process.Start on a URL opens it with the system's default handler.
             System.Diagnostics.Process.Start(E4UMtpVVMG.pd_support_url);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void helpToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(E4UMtpVVMG.pd_helpurl);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void purchaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(E4UMtpVVMG.pd_buyurl);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(E4UMtpVVMG.pd_about_url);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void myButton5_Click(object sender, EventArgs e)
         {
             // Passing null sender and args works because EmailExport_Click reads neither.
             EmailExport_Click(null, null);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Office365migrationToolStripMenuItem_Click(object sender, EventArgs e) {
             // Only "ost" and "ust" sources open the Office 365 wizard; any other value of
             // MPhXndSvoi leaves this click doing nothing.
@@ -195,7 +182,6 @@ namespace QuaraVan
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void GenevaToolStripMenuItem_Click(object sender, EventArgs e) {
             // Same flow as the Office 365 handler, but the free-plan warning text is written
             // inline here.
@@ -235,14 +221,12 @@ namespace QuaraVan
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MyRestoreButton1_Click_1(object sender, EventArgs e) {
             // Passing null arguments to MDI_Events1 is taken to be accepted, as the restore button
             // gives no event data.
             MDI_Events1(null, null);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // UQyMFSgCo6 is disposed only on an explicit Dispose call, not during finalization,
