@@ -8,13 +8,13 @@ namespace QuaraVan;
 
 partial class QuaraVan
 {
-	IContainer UQyMFSgCo6;
-	internal TreeView RYqMVjg6rq;
-	internal string MPhXndSvoi, lSGX5YMirI, rfcXRb3RHv, KJ9XDc9apo, MD0Xm5Mtf8, F6dXUIC5b9, xsyX3XM2Es;
-	internal List<string> s0PM2aY4Eo;
-	internal ProductDetails E4UMtpVVMG = new ProductDetails();
-	internal License w0cMZZ8XEm;
-	internal string KgjMy0wXPR = SecAuth.freeval;
+	IContainer components;
+	internal TreeView treeView;
+	internal string extension, ostPath, ustPath, tempPath, MD0Xm5Mtf8, F6dXUIC5b9, xsyX3XM2Es;
+	internal List<string> FolderList;
+	internal ProductDetails pd = new ProductDetails();
+	internal License lc;
+	internal string SoftwareAs = SecAuth.freeval;
 	internal Button myButton5, activate, MyRestoreButton1;
 
 	public QuaraVan()
@@ -24,8 +24,8 @@ partial class QuaraVan
 
 	void InitializeComponent()
 	{
-		UQyMFSgCo6 = new Container();
-		RYqMVjg6rq = new TreeView { Dock = DockStyle.Fill };
+		components = new Container();
+		treeView = new TreeView { Dock = DockStyle.Fill };
 		FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
 		Button NewButton(string text, EventHandler click)
 		{
@@ -53,12 +53,12 @@ partial class QuaraVan
 			new ToolStripMenuItem("Help", null, helpToolStripMenuItem_Click),
 			new ToolStripMenuItem("Purchase", null, purchaseToolStripMenuItem_Click),
 			new ToolStripMenuItem("About", null, aboutToolStripMenuItem_Click)));
-		Controls.Add(RYqMVjg6rq);
+		Controls.Add(treeView);
 		Controls.Add(buttons);
 		Controls.Add(menu);
 		MainMenuStrip = menu;
 		ClientSize = new System.Drawing.Size(640, 480);
-		Text = E4UMtpVVMG.pd_title;
+		Text = pd.pd_title;
 		FormClosed += QuaraVan_FormClosed;
 	}
 
@@ -69,17 +69,17 @@ partial class QuaraVan
 		if(d.ShowDialog() != DialogResult.OK) {
 			return;
 		}
-		MPhXndSvoi = Path.GetExtension(d.FileName).TrimStart('.').ToLower();
-		if(MPhXndSvoi == "ost") {
-			lSGX5YMirI = d.FileName;
+		extension = Path.GetExtension(d.FileName).TrimStart('.').ToLower();
+		if(extension == "ost") {
+			ostPath = d.FileName;
 		} else {
-			rfcXRb3RHv = d.FileName;
+			ustPath = d.FileName;
 		}
-		KJ9XDc9apo = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		s0PM2aY4Eo = MailStore.Extract(d.FileName, KJ9XDc9apo);
-		RYqMVjg6rq.Nodes.Clear();
-		foreach(string f in s0PM2aY4Eo) {
-			RYqMVjg6rq.Nodes.Add(f);
+		tempPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		FolderList = MailStore.Extract(d.FileName, tempPath);
+		treeView.Nodes.Clear();
+		foreach(string f in FolderList) {
+			treeView.Nodes.Add(f);
 		}
 	}
 
@@ -92,8 +92,8 @@ partial class QuaraVan
 	{
 		License l = ((ActivationCodeForm)sender).lc;
 		if(l != null) {
-			w0cMZZ8XEm = l;
-			KgjMy0wXPR = l.Plan;
+			lc = l;
+			SoftwareAs = l.Plan;
 		}
 	}
 

@@ -24,39 +24,39 @@ namespace QuaraVan
         void EmailExport_Click(object sender, EventArgs e)
         {
             // An empty tree means no file has been loaded, so there is nothing to export.
-            if(RYqMVjg6rq.Nodes.Count == 0) {
+            if(treeView.Nodes.Count == 0) {
                 return;
             }
             // "ost" and "ust" sources open the save dialog and return, so the SecAuth extension
             // checks below run only for other values.
-            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+            if(extension == "ost" || extension == "ust") {
                 SaveostpstOptions x1 = new SaveostpstOptions();
                 x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = KJ9XDc9apo;
-                x1.treeView = RYqMVjg6rq;
-                x1.pd = E4UMtpVVMG;
+                x1.tempPath = tempPath;
+                x1.treeView = treeView;
+                x1.pd = pd;
 
-                if(MPhXndSvoi == "ost") {
-                    x1.SourceOSTPath = lSGX5YMirI;
+                if(extension == "ost") {
+                    x1.SourceOSTPath = ostPath;
                     // The saved store is named after the source file without its extension.
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    x1.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = rfcXRb3RHv;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.SourceOSTPath = ustPath;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    x1.SoftwareAs = SoftwareAs;
                 }
-                x1.FolderList = s0PM2aY4Eo;
+                x1.FolderList = FolderList;
                 // The close handler is attached before ShowDialog because ShowDialog blocks until
                 // the dialog closes.
                 x1.FormClosed += new FormClosedEventHandler(SaveOptions_FormClosed);
                 x1.ShowDialog();
                 return;
             }
-            if(MPhXndSvoi == SecAuth.ostExt) {
+            if(extension == SecAuth.ostExt) {
                 return;
             }
-            if(MPhXndSvoi == SecAuth.pstExt) {
+            if(extension == SecAuth.pstExt) {
                 // DirectoryInfo.Name gives the last part of the path, so a folder or file name is
                 // checked here, not the full path.
                 var s1 = new DirectoryInfo(MD0Xm5Mtf8).Name;
@@ -64,13 +64,13 @@ namespace QuaraVan
                     s1 = "Invalid";
                     return;
                 }
-            } else if(MPhXndSvoi == SecAuth.ost) {
+            } else if(extension == SecAuth.ost) {
                 var s1 = new DirectoryInfo(F6dXUIC5b9).Name;
                 if(s1 == "" || s1 == null) {
                     s1 = "Invalid";
                     return;
                 }
-            } else if(MPhXndSvoi == SecAuth.pst) {
+            } else if(extension == SecAuth.pst) {
                 var s1 = new DirectoryInfo(xsyX3XM2Es).Name;
                 if(s1 == "" || s1 == null) {
                     s1 = "Invalid";
@@ -84,9 +84,9 @@ namespace QuaraVan
             AC.StartPosition = FormStartPosition.CenterParent;
             // Product, license and plan are passed in before ShowDialog so the activation dialog
             // has them when it opens.
-            AC.SetProduct(E4UMtpVVMG);
-            AC.SetLicense(w0cMZZ8XEm);
-            AC.SetSoftwareAs(KgjMy0wXPR);
+            AC.SetProduct(pd);
+            AC.SetLicense(lc);
+            AC.SetSoftwareAs(SoftwareAs);
             AC.FormClosed += new FormClosedEventHandler(ActivationCode_FormClosed);
             AC.ShowDialog();
         }
@@ -95,8 +95,8 @@ namespace QuaraVan
         {
             ActivateSoftware AS = new ActivateSoftware();
             AS.StartPosition = FormStartPosition.CenterParent;
-            AS.pd = E4UMtpVVMG;
-            AS.lc = w0cMZZ8XEm;
+            AS.pd = pd;
+            AS.lc = lc;
             // ActivateSoftware_Closing runs after the modal dialog closes.
             AS.FormClosed += new FormClosedEventHandler(ActivateSoftware_Closing);
             AS.ShowDialog();
@@ -110,22 +110,22 @@ namespace QuaraVan
         void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Process.Start on a URL opens it with the system's default handler.
-            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_support_url);
+            System.Diagnostics.Process.Start(pd.pd_support_url);
         }
 
         void helpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_helpurl);
+            System.Diagnostics.Process.Start(pd.pd_helpurl);
         }
 
         void purchaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_buyurl);
+            System.Diagnostics.Process.Start(pd.pd_buyurl);
         }
 
         void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(E4UMtpVVMG.pd_about_url);
+            System.Diagnostics.Process.Start(pd.pd_about_url);
         }
 
         private void myButton5_Click(object sender, EventArgs e)
@@ -136,45 +136,45 @@ namespace QuaraVan
 
         private void Office365migrationToolStripMenuItem_Click(object sender, EventArgs e) {
             // Only "ost" and "ust" sources open the Office 365 wizard; any other value of
-            // MPhXndSvoi leaves this click doing nothing.
-            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+            // extension leaves this click doing nothing.
+            if(extension == "ost" || extension == "ust") {
                 // We are going to open the export wizard for exporting "Everything"
                 OSTExportToOffice365 x1 = new OSTExportToOffice365();
-                // A null w0cMZZ8XEm skips the plan check, so the wizard gets KgjMy0wXPR rather
+                // A null lc skips the plan check, so the wizard gets SoftwareAs rather
                 // than SecAuth.freeval.
-                if(w0cMZZ8XEm != null) {
-                    if(w0cMZZ8XEm.Plan == SecAuth.AdvancedToolPlan) {
-                        MessageBox.Show(SecAuth.errmsg3,E4UMtpVVMG.pd_title);
+                if(lc != null) {
+                    if(lc.Plan == SecAuth.AdvancedToolPlan) {
+                        MessageBox.Show(SecAuth.errmsg3,pd.pd_title);
                         x1.SoftwareAs = SecAuth.freeval;
                     } else {
-                        x1.SoftwareAs = KgjMy0wXPR;
+                        x1.SoftwareAs = SoftwareAs;
                     }
                 } else {
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.SoftwareAs = SoftwareAs;
                 }
            
                 x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = KJ9XDc9apo;
-                x1.treeView = RYqMVjg6rq;
-                x1.pd = E4UMtpVVMG;
+                x1.tempPath = tempPath;
+                x1.treeView = treeView;
+                x1.pd = pd;
                
-                // "ost" takes the path from lSGX5YMirI and every other accepted value takes it
-                // from rfcXRb3RHv, so the two fields must match the type of the loaded file.
-                if(MPhXndSvoi == "ost") {
-                    x1.SourceOSTPath = lSGX5YMirI;
+                // "ost" takes the path from ostPath and every other accepted value takes it
+                // from ustPath, so the two fields must match the type of the loaded file.
+                if(extension == "ost") {
+                    x1.SourceOSTPath = ostPath;
                     // The destination store is named after the source file without its extension,
                     // e.g. "C:\data\mail.ost" gives "mail".
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    x1.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = rfcXRb3RHv;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.SourceOSTPath = ustPath;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    x1.SoftwareAs = SoftwareAs;
                 }
                 // SERVER is the only setting that differs from the Geneva menu handler, which
                 // passes SecAuth.ServerX12.
                 x1.SERVER = SecAuth.ServerX11; // This is the new global server to export to
-                x1.FolderList = s0PM2aY4Eo;
+                x1.FolderList = FolderList;
                 // Office365Migration_FormClosed is attached before ShowDialog so it fires when the
                 // modal wizard closes.
                 x1.FormClosed += new FormClosedEventHandler(Office365Migration_FormClosed);
@@ -185,37 +185,37 @@ namespace QuaraVan
         private void GenevaToolStripMenuItem_Click(object sender, EventArgs e) {
             // Same flow as the Office 365 handler, but the free-plan warning text is written
             // inline here.
-            if(MPhXndSvoi == "ost" || MPhXndSvoi == "ust") {
+            if(extension == "ost" || extension == "ust") {
                 // We are going to open the export wizard for exporting "Everything"
                 OSTExportToOffice365 x1 = new OSTExportToOffice365();
-                if(w0cMZZ8XEm != null) {
-                    if(w0cMZZ8XEm.Plan == SecAuth.AdvancedToolPlan) {
-                        MessageBox.Show("Free Version Will Create 50 Emails per Folder Only. Buy the Paid Version to Backup Complete Mailbox",E4UMtpVVMG.pd_title);
+                if(lc != null) {
+                    if(lc.Plan == SecAuth.AdvancedToolPlan) {
+                        MessageBox.Show("Free Version Will Create 50 Emails per Folder Only. Buy the Paid Version to Backup Complete Mailbox",pd.pd_title);
                         x1.SoftwareAs = SecAuth.freeval;
                     } else {
-                        x1.SoftwareAs = KgjMy0wXPR;
+                        x1.SoftwareAs = SoftwareAs;
                     }
                 } else {
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.SoftwareAs = SoftwareAs;
                 }
 
                 x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = KJ9XDc9apo;
-                x1.treeView = RYqMVjg6rq;
-                x1.pd = E4UMtpVVMG;
+                x1.tempPath = tempPath;
+                x1.treeView = treeView;
+                x1.pd = pd;
 
-                if(MPhXndSvoi == "ost") {
-                    x1.SourceOSTPath = lSGX5YMirI;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(lSGX5YMirI);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                if(extension == "ost") {
+                    x1.SourceOSTPath = ostPath;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    x1.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = rfcXRb3RHv;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(rfcXRb3RHv);
-                    x1.SoftwareAs = KgjMy0wXPR;
+                    x1.SourceOSTPath = ustPath;
+                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    x1.SoftwareAs = SoftwareAs;
                 }
                 // This target server is the only setting that differs from the Office 365 handler.
                 x1.SERVER = SecAuth.ServerX12; // This is the new global server to export to
-                x1.FolderList = s0PM2aY4Eo;
+                x1.FolderList = FolderList;
                 x1.FormClosed += new FormClosedEventHandler(Geneva_FormClosed);
                 x1.ShowDialog();
             }
@@ -229,10 +229,10 @@ namespace QuaraVan
 
         protected override void Dispose(bool disposing)
         {
-            // UQyMFSgCo6 is disposed only on an explicit Dispose call, not during finalization,
+            // components is disposed only on an explicit Dispose call, not during finalization,
             // and only when it was created.
-            if(disposing && UQyMFSgCo6 != null) {
-                UQyMFSgCo6.Dispose();
+            if(disposing && components != null) {
+                components.Dispose();
             }
             // The base call runs last so the form's own resources are released after the field
             // above.

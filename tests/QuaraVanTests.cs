@@ -87,7 +87,7 @@ public class QuaraVanTests
 			f.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = ost;
 			f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
 		});
-		Assert.Equal(new[] { "Inbox", "Sent" }, main.RYqMVjg6rq.Nodes.Cast<TreeNode>().Select(n => n.Text));
+		Assert.Equal(new[] { "Inbox", "Sent" }, main.treeView.Nodes.Cast<TreeNode>().Select(n => n.Text));
 		return main;
 	}
 
@@ -128,7 +128,7 @@ public class QuaraVanTests
 		bool shown = false;
 		Form other = null;
 		RunProgram(main => {
-			shown = main.Visible && main.RYqMVjg6rq.Visible && main.MainMenuStrip.Items.Count == 3 && main.myButton5.Visible;
+			shown = main.Visible && main.treeView.Visible && main.MainMenuStrip.Items.Count == 3 && main.myButton5.Visible;
 			other = new Form();
 			other.Show();
 			main.Close();
@@ -155,10 +155,10 @@ public class QuaraVanTests
 			Process.Start("chmod", "+x " + path).WaitForExit();
 			return path;
 		}
-		main.E4UMtpVVMG.pd_support_url = Page("Support");
-		main.E4UMtpVVMG.pd_helpurl = Page("Help");
-		main.E4UMtpVVMG.pd_buyurl = Page("Purchase");
-		main.E4UMtpVVMG.pd_about_url = Page("About");
+		main.pd.pd_support_url = Page("Support");
+		main.pd.pd_helpurl = Page("Help");
+		main.pd.pd_buyurl = Page("Purchase");
+		main.pd.pd_about_url = Page("About");
 		foreach(string item in new[] { "Support", "Help", "Purchase", "About" }) {
 			Menu(main, "Help", item)();
 			Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(dir, item + ".ran")), 10000), item);
@@ -191,7 +191,7 @@ public class QuaraVanTests
 	{
 		Dialogs(NewMain().myButton5.PerformClick);
 		QuaraVan main = Opened();
-		string dest = TempDir(), pst = Path.GetFileNameWithoutExtension(main.lSGX5YMirI) + ".pst";
+		string dest = TempDir(), pst = Path.GetFileNameWithoutExtension(main.ostPath) + ".pst";
 		Dialogs(Menu(main, "File", "Export"), f => ((SaveostpstOptions)f).Save.PerformClick(), Answer, f => {
 			((SaveostpstOptions)f).Destination.Text = dest;
 			((SaveostpstOptions)f).Save.PerformClick();
@@ -240,7 +240,7 @@ public class QuaraVanTests
 		Assert.Equal("ActivationCodeForm ActivationCodeForm ActivateSoftware ActivateSoftware ActivationCodeForm ActivationCodeForm", string.Join(" ", opened));
 		Assert.Equal(3, said.Count(s => s.Contains("enter the activation key")));
 		Assert.Equal(3, said.Count(s => s.Contains("refused")));
-		Assert.Null(main.w0cMZZ8XEm);
-		Assert.Equal(SecAuth.freeval, main.KgjMy0wXPR);
+		Assert.Null(main.lc);
+		Assert.Equal(SecAuth.freeval, main.SoftwareAs);
 	}
 }
