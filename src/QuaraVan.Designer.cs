@@ -15,7 +15,7 @@ partial class QuaraVan
 	internal ProductDetails pd = new ProductDetails();
 	internal License lc;
 	internal string SoftwareAs = SecAuth.freeval;
-	internal Button myButton5, activate, MyRestoreButton1;
+	internal Button exportButton, activate, restoreButton;
 
 	public QuaraVan()
 	{
@@ -35,9 +35,9 @@ partial class QuaraVan
 			buttons.Controls.Add(b);
 			return b;
 		}
-		myButton5 = NewButton("Export", myButton5_Click);
+		exportButton = NewButton("Export", exportButton_Click);
 		activate = NewButton("Activate", activate_Click);
-		MyRestoreButton1 = NewButton("Restore", MyRestoreButton1_Click_1);
+		restoreButton = NewButton("Restore", restoreButton_Click);
 		MenuStrip menu = new MenuStrip();
 		menu.Items.Add(new ToolStripMenuItem("File", null,
 			new ToolStripMenuItem("Open", null, openToolStripMenuItem_Click),
@@ -83,7 +83,7 @@ partial class QuaraVan
 		}
 	}
 
-	void MDI_Events1(object sender, EventArgs e)
+	void ToggleMaximized(object sender, EventArgs e)
 	{
 		WindowState = WindowState == FormWindowState.Maximized ? FormWindowState.Normal : FormWindowState.Maximized;
 	}

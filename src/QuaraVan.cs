@@ -128,7 +128,7 @@ namespace QuaraVan
             System.Diagnostics.Process.Start(pd.pd_about_url);
         }
 
-        private void myButton5_Click(object sender, EventArgs e)
+        private void exportButton_Click(object sender, EventArgs e)
         {
             // Passing null sender and args works because EmailExport_Click reads neither.
             EmailExport_Click(null, null);
@@ -221,10 +221,10 @@ namespace QuaraVan
             }
         }
 
-        private void MyRestoreButton1_Click_1(object sender, EventArgs e) {
-            // Passing null arguments to MDI_Events1 is taken to be accepted, as the restore button
+        private void restoreButton_Click(object sender, EventArgs e) {
+            // Passing null arguments to ToggleMaximized is taken to be accepted, as the restore button
             // gives no event data.
-            MDI_Events1(null, null);
+            ToggleMaximized(null, null);
         }
 
         protected override void Dispose(bool disposing)

@@ -128,7 +128,7 @@ public class QuaraVanTests
 		bool shown = false;
 		Form other = null;
 		RunProgram(main => {
-			shown = main.Visible && main.treeView.Visible && main.MainMenuStrip.Items.Count == 3 && main.myButton5.Visible;
+			shown = main.Visible && main.treeView.Visible && main.MainMenuStrip.Items.Count == 3 && main.exportButton.Visible;
 			other = new Form();
 			other.Show();
 			main.Close();
@@ -170,7 +170,7 @@ public class QuaraVanTests
 	{
 		// Under Xvfb no window manager maximizes a shown window: the button is clicked unshown.
 		QuaraVan main = new QuaraVan();
-		Action click = () => typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.MyRestoreButton1, new object[] { EventArgs.Empty });
+		Action click = () => typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.restoreButton, new object[] { EventArgs.Empty });
 		click();
 		Assert.Equal(FormWindowState.Maximized, main.WindowState);
 		click();
@@ -189,7 +189,7 @@ public class QuaraVanTests
 	[Fact]
 	public void SaveAsPstNeedsAMailboxAndADestinationAndKeepsTheFreeLimit()
 	{
-		Dialogs(NewMain().myButton5.PerformClick);
+		Dialogs(NewMain().exportButton.PerformClick);
 		QuaraVan main = Opened();
 		string dest = TempDir(), pst = Path.GetFileNameWithoutExtension(main.ostPath) + ".pst";
 		Dialogs(Menu(main, "File", "Export"), f => ((SaveostpstOptions)f).Save.PerformClick(), Answer, f => {
