@@ -30,27 +30,27 @@ namespace QuaraVan
             // "ost" and "ust" sources open the save dialog and return, so the SecAuth extension
             // checks below run only for other values.
             if(extension == "ost" || extension == "ust") {
-                SaveostpstOptions x1 = new SaveostpstOptions();
-                x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = tempPath;
-                x1.treeView = treeView;
-                x1.pd = pd;
+                SaveostpstOptions options = new SaveostpstOptions();
+                options.StartPosition = FormStartPosition.CenterParent;
+                options.tempPath = tempPath;
+                options.treeView = treeView;
+                options.pd = pd;
 
                 if(extension == "ost") {
-                    x1.SourceOSTPath = ostPath;
+                    options.SourceOSTPath = ostPath;
                     // The saved store is named after the source file without its extension.
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    options.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    options.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = ustPath;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    options.SourceOSTPath = ustPath;
+                    options.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    options.SoftwareAs = SoftwareAs;
                 }
-                x1.FolderList = FolderList;
+                options.FolderList = FolderList;
                 // The close handler is attached before ShowDialog because ShowDialog blocks until
                 // the dialog closes.
-                x1.FormClosed += new FormClosedEventHandler(SaveOptions_FormClosed);
-                x1.ShowDialog();
+                options.FormClosed += new FormClosedEventHandler(SaveOptions_FormClosed);
+                options.ShowDialog();
                 return;
             }
             if(extension == SecAuth.ostExt) {
@@ -59,21 +59,21 @@ namespace QuaraVan
             if(extension == SecAuth.pstExt) {
                 // DirectoryInfo.Name gives the last part of the path, so a folder or file name is
                 // checked here, not the full path.
-                var s1 = new DirectoryInfo(MD0Xm5Mtf8).Name;
-                if(s1 == "" || s1 == null) {
-                    s1 = "Invalid";
+                var name = new DirectoryInfo(MD0Xm5Mtf8).Name;
+                if(name == "" || name == null) {
+                    name = "Invalid";
                     return;
                 }
             } else if(extension == SecAuth.ost) {
-                var s1 = new DirectoryInfo(F6dXUIC5b9).Name;
-                if(s1 == "" || s1 == null) {
-                    s1 = "Invalid";
+                var name = new DirectoryInfo(F6dXUIC5b9).Name;
+                if(name == "" || name == null) {
+                    name = "Invalid";
                     return;
                 }
             } else if(extension == SecAuth.pst) {
-                var s1 = new DirectoryInfo(xsyX3XM2Es).Name;
-                if(s1 == "" || s1 == null) {
-                    s1 = "Invalid";
+                var name = new DirectoryInfo(xsyX3XM2Es).Name;
+                if(name == "" || name == null) {
+                    name = "Invalid";
                 }
             }
         }
@@ -139,46 +139,46 @@ namespace QuaraVan
             // extension leaves this click doing nothing.
             if(extension == "ost" || extension == "ust") {
                 // We are going to open the export wizard for exporting "Everything"
-                OSTExportToOffice365 x1 = new OSTExportToOffice365();
+                OSTExportToOffice365 wizard = new OSTExportToOffice365();
                 // A null lc skips the plan check, so the wizard gets SoftwareAs rather
                 // than SecAuth.freeval.
                 if(lc != null) {
                     if(lc.Plan == SecAuth.AdvancedToolPlan) {
                         MessageBox.Show(SecAuth.errmsg3,pd.pd_title);
-                        x1.SoftwareAs = SecAuth.freeval;
+                        wizard.SoftwareAs = SecAuth.freeval;
                     } else {
-                        x1.SoftwareAs = SoftwareAs;
+                        wizard.SoftwareAs = SoftwareAs;
                     }
                 } else {
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.SoftwareAs = SoftwareAs;
                 }
            
-                x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = tempPath;
-                x1.treeView = treeView;
-                x1.pd = pd;
+                wizard.StartPosition = FormStartPosition.CenterParent;
+                wizard.tempPath = tempPath;
+                wizard.treeView = treeView;
+                wizard.pd = pd;
                
                 // "ost" takes the path from ostPath and every other accepted value takes it
                 // from ustPath, so the two fields must match the type of the loaded file.
                 if(extension == "ost") {
-                    x1.SourceOSTPath = ostPath;
+                    wizard.SourceOSTPath = ostPath;
                     // The destination store is named after the source file without its extension,
                     // e.g. "C:\data\mail.ost" gives "mail".
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    wizard.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = ustPath;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.SourceOSTPath = ustPath;
+                    wizard.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    wizard.SoftwareAs = SoftwareAs;
                 }
                 // SERVER is the only setting that differs from the Geneva menu handler, which
                 // passes SecAuth.ServerX12.
-                x1.SERVER = SecAuth.ServerX11; // This is the new global server to export to
-                x1.FolderList = FolderList;
+                wizard.SERVER = SecAuth.ServerX11; // This is the new global server to export to
+                wizard.FolderList = FolderList;
                 // Office365Migration_FormClosed is attached before ShowDialog so it fires when the
                 // modal wizard closes.
-                x1.FormClosed += new FormClosedEventHandler(Office365Migration_FormClosed);
-                x1.ShowDialog();
+                wizard.FormClosed += new FormClosedEventHandler(Office365Migration_FormClosed);
+                wizard.ShowDialog();
             }
         }
 
@@ -187,37 +187,37 @@ namespace QuaraVan
             // inline here.
             if(extension == "ost" || extension == "ust") {
                 // We are going to open the export wizard for exporting "Everything"
-                OSTExportToOffice365 x1 = new OSTExportToOffice365();
+                OSTExportToOffice365 wizard = new OSTExportToOffice365();
                 if(lc != null) {
                     if(lc.Plan == SecAuth.AdvancedToolPlan) {
                         MessageBox.Show("Free Version Will Create 50 Emails per Folder Only. Buy the Paid Version to Backup Complete Mailbox",pd.pd_title);
-                        x1.SoftwareAs = SecAuth.freeval;
+                        wizard.SoftwareAs = SecAuth.freeval;
                     } else {
-                        x1.SoftwareAs = SoftwareAs;
+                        wizard.SoftwareAs = SoftwareAs;
                     }
                 } else {
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.SoftwareAs = SoftwareAs;
                 }
 
-                x1.StartPosition = FormStartPosition.CenterParent;
-                x1.tempPath = tempPath;
-                x1.treeView = treeView;
-                x1.pd = pd;
+                wizard.StartPosition = FormStartPosition.CenterParent;
+                wizard.tempPath = tempPath;
+                wizard.treeView = treeView;
+                wizard.pd = pd;
 
                 if(extension == "ost") {
-                    x1.SourceOSTPath = ostPath;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.SourceOSTPath = ostPath;
+                    wizard.DestinationStoreName = Path.GetFileNameWithoutExtension(ostPath);
+                    wizard.SoftwareAs = SoftwareAs;
                 } else {
-                    x1.SourceOSTPath = ustPath;
-                    x1.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
-                    x1.SoftwareAs = SoftwareAs;
+                    wizard.SourceOSTPath = ustPath;
+                    wizard.DestinationStoreName = Path.GetFileNameWithoutExtension(ustPath);
+                    wizard.SoftwareAs = SoftwareAs;
                 }
                 // This target server is the only setting that differs from the Office 365 handler.
-                x1.SERVER = SecAuth.ServerX12; // This is the new global server to export to
-                x1.FolderList = FolderList;
-                x1.FormClosed += new FormClosedEventHandler(Geneva_FormClosed);
-                x1.ShowDialog();
+                wizard.SERVER = SecAuth.ServerX12; // This is the new global server to export to
+                wizard.FolderList = FolderList;
+                wizard.FormClosed += new FormClosedEventHandler(Geneva_FormClosed);
+                wizard.ShowDialog();
             }
         }
 
